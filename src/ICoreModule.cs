@@ -1,0 +1,4 @@
+namespace Valtanix {
+    public interface ICoreModule {
+    }
+}
