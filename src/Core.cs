@@ -14,6 +14,8 @@ namespace Valtanix {
 
         void Awake() {
             MonoBehaviourHost = gameObject.AddComponent<MonoBehaviourHostModule>();
+            Store = new StoreModule();
+            Store.InitializeItems();
         }
     }
 }
