@@ -4,7 +4,7 @@ using Valtanix.UI;
 using Valtanix.Unity;
 
 namespace Valtanix {
-    /// <summary>The component that the engine calls for the first scene: it starts every module.</summary>
+    /// <summary>The start: the engine calls it for the first scene.</summary>
     public class Core : MonoBehaviour {
         #region Public Properties
         public static IMonoBehaviourHostModule MonoBehaviourHost { get; private set; }

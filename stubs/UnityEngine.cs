@@ -8,25 +8,17 @@ using System.Reflection;
 
 namespace UnityEngine {
     public class Object {
-        internal object Clone() => MemberwiseClone();
-        public static T Instantiate<T>(T original) where T : Object => (original as GameObject).Copy() as T;
-
         public static void Destroy(Object obj) {
-            var gameObject = obj as GameObject ?? ((Component)obj).gameObject;
+            var gameObject = (GameObject)obj;
             gameObject.SetActive(false);
             Engine.objects.Remove(gameObject);
             Engine.routines.RemoveAll(r => r.owner.gameObject == gameObject);
-            gameObject.components.ForEach(c => c.gameObject = null);
         }
-
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.objects.SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
     public class GameObject : Object {
         internal List<Component> components = new();
         public bool activeSelf { get; private set; } = true;
-        public int layer;
-        public SceneManagement.Scene scene = new() { name = Engine.SceneName };
 
         public GameObject(string name, params Type[] components) {
             Engine.objects.Add(this);
@@ -42,7 +34,6 @@ namespace UnityEngine {
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public void SetActive(bool value) {
             if (activeSelf && !value) Send("OnDisable");
@@ -50,21 +41,10 @@ namespace UnityEngine {
         }
 
         internal void Send(string message, params object[] args) => components.ToList().ForEach(c => c.Send(message, args));
-
-        internal GameObject Copy() {
-            var copy = (GameObject)Clone();
-            copy.components = components.ConvertAll(c => (Component)c.Clone());
-            copy.components.ForEach(c => c.gameObject = copy);
-            Engine.objects.Add(copy);
-            copy.Send("Awake");
-            return copy;
-        }
     }
 
     public class Component : Object {
         public GameObject gameObject { get; internal set; }
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-
         internal void Send(string message, params object[] args) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
     }
 
@@ -86,13 +66,9 @@ namespace UnityEngine {
     }
 
     public static class Resources {
-        static readonly Dictionary<string, GameObject> prefabs = new();
-
-        public static void Add(string path, GameObject prefab) => Engine.objects.Remove(prefabs[path] = prefab);
-
         public static T Load<T>(string path) where T : Object {
             var file = $"{AppContext.BaseDirectory}/Resources/{path}.json";
-            return prefabs.TryGetValue(path, out var prefab) ? prefab as T : File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } as T : null;
+            return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } as T : null;
         }
     }
 
@@ -101,7 +77,6 @@ namespace UnityEngine {
     }
 
     public static class Engine {
-        public static string SceneName = "Main";
         internal static readonly List<GameObject> objects = new();
         internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new();
 
@@ -123,11 +98,5 @@ namespace UnityEngine {
         }
 
         static void Send(string message, params object[] args) => objects.FindAll(g => g.activeSelf).ForEach(g => g.Send(message, args));
-    }
-}
-
-namespace UnityEngine.SceneManagement {
-    public struct Scene {
-        public string name;
     }
 }
