@@ -35,10 +35,11 @@ namespace Valtanix.Store {
             try {
                 loaded = JsonConvert.DeserializeObject<Catalogue>(Resources.Load<TextAsset>("Store")?.text ?? "");
             } catch (JsonException) { }
+            var success = loaded != null;
             catalogue = loaded ?? catalogue;
-            State = loaded != null ? StoreState.Idle : StoreState.NotInitialized;
-            (loaded != null ? StoreInitializationSuccess : StoreInitializationFail)?.Invoke();
-            callback?.Invoke(loaded != null);
+            State = success ? StoreState.Idle : StoreState.NotInitialized;
+            (success ? StoreInitializationSuccess : StoreInitializationFail)?.Invoke();
+            callback?.Invoke(success);
         }
 
         public Dictionary<string, string> GetItemParameters(string itemID) => Item(itemID)?.Parameters;
