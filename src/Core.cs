@@ -6,11 +6,9 @@ using Valtanix.Unity;
 namespace Valtanix {
     /// <summary>The start: the engine calls it for the first scene.</summary>
     public class Core : MonoBehaviour {
-        #region Public Properties
         public static IMonoBehaviourHostModule MonoBehaviourHost { get; private set; }
         public static IUIModule UI { get; private set; }
         public static IStoreModule Store { get; private set; }
-        #endregion
 
         void Awake() {
             MonoBehaviourHost = gameObject.AddComponent<MonoBehaviourHostModule>();
