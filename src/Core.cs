@@ -12,6 +12,7 @@ namespace Valtanix {
 
         void Awake() {
             MonoBehaviourHost = gameObject.AddComponent<MonoBehaviourHostModule>();
+            UI = gameObject.AddComponent<UIModule>();
             Store = new StoreModule();
             Store.InitializeItems();
         }

@@ -14,19 +14,30 @@ namespace UnityEngine {
             Engine.objects.Remove(gameObject);
             Engine.routines.RemoveAll(r => r.owner.gameObject == gameObject);
         }
+
+        public static T Instantiate<T>(T original) where T : Object {
+            var copy = new GameObject("");
+            (original as GameObject).components.ForEach(c => copy.Attach(c.Copy()));
+            return copy as T;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.objects.SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
     public class GameObject : Object {
         internal List<Component> components = new();
         public bool activeSelf { get; private set; } = true;
+        public int layer;
+        public SceneManagement.Scene scene => default;
 
         public GameObject(string name, params Type[] components) {
             Engine.objects.Add(this);
             foreach (var type in components) AddComponent(type);
         }
 
-        Component AddComponent(Type type) {
-            var component = (Component)Activator.CreateInstance(type);
+        Component AddComponent(Type type) => Attach((Component)Activator.CreateInstance(type));
+
+        internal Component Attach(Component component) {
             component.gameObject = this;
             components.Add(component);
             component.Send("Awake");
@@ -34,6 +45,7 @@ namespace UnityEngine {
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public void SetActive(bool value) {
             if (activeSelf && !value) Send("OnDisable");
@@ -45,6 +57,8 @@ namespace UnityEngine {
 
     public class Component : Object {
         public GameObject gameObject { get; internal set; }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        internal Component Copy() => (Component)MemberwiseClone();
         internal void Send(string message, params object[] args) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
     }
 
@@ -66,14 +80,27 @@ namespace UnityEngine {
     }
 
     public static class Resources {
+        static readonly Dictionary<string, Object> assets = new();
+
+        public static void Add(string path, GameObject asset) {
+            Engine.objects.Remove(asset);
+            assets[path] = asset;
+        }
+
         public static T Load<T>(string path) where T : Object {
             var file = $"{AppContext.BaseDirectory}/Resources/{path}.json";
-            return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } as T : null;
+            return assets.TryGetValue(path, out var asset) ? asset as T : File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } as T : null;
         }
     }
 
     public static class Time {
         public static float timeScale = 1, time, realtimeSinceStartup;
+    }
+
+    namespace SceneManagement {
+        public struct Scene {
+            public string name => "Main";
+        }
     }
 
     public static class Engine {

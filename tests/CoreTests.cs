@@ -5,12 +5,15 @@ using Billing;
 using UnityEngine;
 using Valtanix;
 using Valtanix.Store;
+using Valtanix.UI;
+using Valtanix.UI.DefinedWindows;
 using Valtanix.Unity;
 using Xunit;
 
 public class CoreTests : IDisposable {
     static IMonoBehaviourHostModule Host => Core.MonoBehaviourHost;
     static IStoreModule Store => Core.Store;
+    static IUIModule UI => Core.UI;
     string log = "";
 
     public CoreTests() => StartScene();
@@ -133,5 +136,47 @@ public class CoreTests : IDisposable {
         Assert.Equal("coins_100", Store.GetMinimumSufficientPackToBuyItem("hero_pack", "coins"));
         Store.AddCurrency(50);
         Assert.Null(Store.GetMinimumSufficientPackToBuyItem("hero_pack", "coins"));
+    }
+
+    [Fact]
+    public void UIRegistersFindsAndUnloadsWindows() {
+        var scene = new GameObject("w", typeof(Window)).GetComponent<Window>();
+        scene.Key = "w";
+        Resources.Add("Activity", new GameObject("a", typeof(Window)));
+        UI.LookForNewWindows();
+        var activity = (Window)UI.LoadAndRegisterWindow("Activity", "ActivityWindow");
+        Assert.True(UI.DefinedWindows.ActivityWindow == activity && UI.GetWindow(typeof(Window)) == scene && UI.GetWindow<Window>() == scene);
+        activity.Key = "a";
+        UI.UnloadRegisteredWindow("a");
+        Assert.False(activity.gameObject.activeSelf || UI.GetWindows<Window>().Contains(activity));
+        Window.Destroy(scene.gameObject);
+        UI.CleanUpCanvases();
+        Assert.Null(UI.GetWindow("w"));
+    }
+
+    [Fact]
+    public void UIShowsAndHidesWindowsInTurn() {
+        var window = new GameObject("w", typeof(Window)).GetComponent<Window>();
+        window.Key = "w";
+        UI.RegisterWindow(window);
+        UI.WindowShown += w => log += "S";
+        UI.WindowHidden += w => log += "H";
+        UI.ButtonClicked += key => log += key;
+        UI.ShowWindow("w").Hide();
+        Assert.True(window.IsShowing && window.IsRegisteredInHideQueue);
+        Engine.Frame(0.3f);
+        Assert.True(window.IsHiding);
+        Engine.Frame(0.3f);
+        window.HideWithoutTransition(null, () => log += "F");
+        window.ClickButton("ok");
+        Assert.Equal("SHFok", log);
+    }
+
+    [Fact]
+    public void UIDefinesTheLoadingWindow() {
+        var loading = new GameObject("l", typeof(LoadingWindow)).GetComponent<LoadingWindow>();
+        UI.RegisterWindow(loading);
+        UI.DefinedWindows.LoadingWindow.LoadingProgress = 0.5f;
+        Assert.Equal(0.5f, loading.LoadingProgress);
     }
 }
