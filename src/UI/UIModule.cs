@@ -48,7 +48,7 @@ namespace Valtanix.UI {
         }
 
         public void UnloadRegisteredWindow(string windowKey) => UnloadRegisteredWindow(GetWindow(windowKey));
-        public void CleanUpCanvases() => windows.RemoveAll(window => !FindObjectsOfType<Window>().Contains(window));
+        public void CleanUpCanvases() => windows.RemoveAll(windows.Except(FindObjectsOfType<Window>()).ToList().Contains);
         public void LookForNewWindows() => FindObjectsOfType<Window>().Except(windows).ToList().ForEach(RegisterWindow);
 
         public IWindow GetWindow(string key) => windows.Find(window => window.Key == key);
